@@ -69,9 +69,7 @@ namespace UnityEngine {
 				if(scene != objects){
 					break;
 				}
-				if(!routine.owner.gameObject.activeInHierarchy){
-					routines.Remove(routine);
-				}else if((routine.wait -= Time.deltaTime) <= 0 && !Step(routine)){
+				if(!routine.owner.gameObject.activeInHierarchy || ((routine.wait -= Time.deltaTime) <= 0 && !Step(routine))){
 					routines.Remove(routine);
 				}
 			}
