@@ -124,11 +124,14 @@ public class MainGameScript : MonoBehaviour {
 	/// </summary>
 	public void switchToHorseMode(){
 
-		GameObject trailer	=	new GameObject();
+		GameObject trailer	=	null;
 		foreach(Transform child in mainCar.transform){
 			if(child.name == "Trailer"){
 				trailer	=	child.gameObject;
 			}
+		}
+		if(trailer == null){
+			trailer	=	new GameObject();
 		}
 
 		if(horseEntered == horseCount){

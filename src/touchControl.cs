@@ -48,10 +48,10 @@ public class touchControl : MonoBehaviour {
 								}
 								if(verticalT < 0){
 									transform.Rotate( -verticalT , 0, 0);
-									// A downward step that lands between 20 and 21 is snapped back
+									// A downward step that lands between 20 and 335 is snapped back
 									// to 20.
 									if(transform.localEulerAngles.x > 20){
-										if(transform.localEulerAngles.x < 21){
+										if(transform.localEulerAngles.x < 335){
 											transform.localEulerAngles = new Vector3(20,transform.localEulerAngles.y,0);
 										}
 									}

@@ -181,9 +181,11 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void UpwardPitchIsHeldAt335(){
+	public void PitchIsHeldBetween335And20(){
 		GameScene scene	=	new GameScene(1,1,3,125);
 		scene.Do("swipe 500 300 500 500 40");
 		Assert.Equal(335,scene.touch.transform.localEulerAngles.x);
+		scene.Do("swipe 500 300 500 100 60");
+		Assert.Equal(20,scene.touch.transform.localEulerAngles.x);
 	}
 }
