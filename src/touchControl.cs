@@ -35,7 +35,7 @@ public class touchControl : MonoBehaviour {
 								// RCCCarCamera is turned off so it doesn't override the swiped
 								// rotation.
 								mainCamera.gameObject.GetComponent<RCCCarCamera>().enabled = false;
-								var verticalT = (float)Mathf.Sign((touch.position.y - startPos.y));
+								var verticalT = Mathf.Sign(touch.position.y - startPos.y);
 								if(verticalT > 0){
 									transform.Rotate(-verticalT , 0 , 0);
 									// An upward step that lands between 20 and 335 is snapped to
@@ -60,7 +60,7 @@ public class touchControl : MonoBehaviour {
 							float swipeDistHorizontal = (new Vector3(touch.position.x, 0, 0) - new Vector3(startPos.x, 0, 0)).magnitude;
 							if(swipeDistHorizontal > minSwipeDistX){
 								mainCamera.gameObject.GetComponent<RCCCarCamera>().enabled = false;
-								var horizontalT = (float)Mathf.Sign((touch.position.x - startPos.x));
+								var horizontalT = Mathf.Sign(touch.position.x - startPos.x);
 								if(horizontalT > 0){
 									transform.Rotate(0 , horizontalT , 0);
 								}
