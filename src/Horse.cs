@@ -26,9 +26,9 @@ public class Horse : MonoBehaviour {
 	/// </summary>
 	public void OnTriggerEnter(Collider col){
 		
-		int horseCount	=	GameObject.Find("ScriptManager").GetComponent<MainGameScript>().horseEntered;
+		int horseEntered	=	GameObject.Find("ScriptManager").GetComponent<MainGameScript>().horseEntered;
 
-		if(col.gameObject.name  ==  "AnimalCollider_"+(horseCount+1)){
+		if(col.gameObject.name  ==  "AnimalCollider_"+(horseEntered+1)){
 
 			disableArrowFromHorse();
 		
